@@ -136,6 +136,19 @@ public class jawCollisionTrigger : MonoBehaviour
 				}
 	}
 
+	// A loaded bucket that enters the target zone is emptied there, and the drop is counted on the HUD.
+	void OnTriggerEnter(Collider other)
+	{
+		if(other.gameObject.tag == "Finish" && excav.sandQuad.activeSelf)
+		{
+			player.SendMessage("activateSand", 2);
+			if(GameObject.FindGameObjectWithTag("2dCam") != null)
+			{
+				GameObject.FindGameObjectWithTag("2dCam").SendMessage("updateSandPercentage");
+			}
+		}
+	}
+
 	void OnCollisionEnter(Collision other)
 	{
 		if(other.gameObject.tag == "Terrain")
