@@ -31,7 +31,7 @@ namespace UnityEngine
 		}
 		internal N.Vector3 N => new N.Vector3 (x, y, z);
 		internal static Vector3 From (N.Vector3 v) => new Vector3 (v.X, v.Y, v.Z);
-		public override string ToString () => string.Format (CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z);
+		public override string ToString () => string.Format (CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x + 0f, y + 0f, z + 0f);
 	}
 
 	public struct Vector2
@@ -585,18 +585,19 @@ namespace UnityEngine
 			routines.Add (r);
 		}
 
-		// When two boxes start or stop overlapping: trigger messages if one is a trigger, collision messages if neither.
+		// When two boxes start or stop overlapping: trigger messages if one is a trigger, collision messages if neither;
+		// none between the parts of one object.
 		static void Contacts ()
 		{
 			var cols = Colliders ().ToList ();
 			var overlapping = new HashSet<(Collider, Collider)> ();
 			foreach (Collider a in cols)
 				foreach (Collider b in cols)
-					if (a.id < b.id && a.transform.root != b.transform.root && Overlap (a, b))
+					if (a.id < b.id && Overlap (a, b))
 						overlapping.Add ((a, b));
-			foreach (var (a, b) in overlapping.Except (touching))
+			foreach (var (a, b) in overlapping.Except (touching).Where (p => p.Item1.transform.root != p.Item2.transform.root))
 				Touch (a, b, "Enter");
-			foreach (var (a, b) in touching.Except (overlapping).Where (p => !p.Item1.destroyed && !p.Item2.destroyed))
+			foreach (var (a, b) in touching.Except (overlapping).Where (p => !p.Item1.destroyed && !p.Item2.destroyed && p.Item1.transform.root != p.Item2.transform.root))
 				Touch (a, b, "Exit");
 			touching = overlapping;
 		}
