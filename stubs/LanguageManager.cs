@@ -1,6 +1,7 @@
 // Replacement for the localisation plug-in: looks keys up in the plain key=value strings file
 // (strings.txt) that ships with the game's code.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -8,8 +9,8 @@ public class LanguageManager
 {
 	public static LanguageManager instance = new LanguageManager ();
 
-	readonly ILookup<string, string> strings = File.ReadAllLines (Path.Combine (AppContext.BaseDirectory, "strings.txt"))
-		.Select (l => l.Split ('=', 2)).Where (p => p.Length == 2).ToLookup (p => p [0].Trim (), p => p [1].Trim ());
+	readonly Dictionary<string, string> strings = File.ReadAllLines (Path.Combine (AppContext.BaseDirectory, "strings.txt"))
+		.Select (l => l.Split ('=', 2)).Where (p => p.Length == 2).ToDictionary (p => p [0].Trim (), p => p [1].Trim ());
 
-	public string Get (string key) => strings [key].DefaultIfEmpty (key).First ();
+	public string Get (string key) => strings.GetValueOrDefault (key, key);
 }

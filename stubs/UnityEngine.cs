@@ -83,7 +83,7 @@ namespace UnityEngine
 		public override string ToString () => $"RGBA({r}, {g}, {b}, {a})";
 	}
 
-	public enum Space { World, Self }
+	public enum Space { Self }
 	public enum KeyCode { C, T }
 
 	[Flags]
@@ -243,7 +243,7 @@ namespace UnityEngine
 
 		public GameObject gameObject => this;
 		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public bool active { get => activeInHierarchy; set => SetActive (value); }
+		public bool active => activeInHierarchy;
 
 		public void SetActive (bool value)
 		{
@@ -339,7 +339,7 @@ namespace UnityEngine
 		public Vector3 forward => rotation * new Vector3 (0, 0, 1);
 		public Vector3 TransformDirection (Vector3 direction) => rotation * direction;
 		public void Rotate (Vector3 eulers) => localRotation = localRotation * Quaternion.Euler (eulers);
-		public void Translate (Vector3 translation, Space relativeTo) => position += relativeTo == Space.Self ? rotation * translation : translation;
+		public void Translate (Vector3 translation, Space relativeTo) => position += rotation * translation;
 
 		public void RotateAround (Vector3 point, Vector3 axis, float angle)
 		{
@@ -397,13 +397,14 @@ namespace UnityEngine
 					continue;
 				float near = 0, far = float.MaxValue;
 				for (int i = 0; i < 3; i++) {
-					float t1 = (lo [i] - o [i]) / d [i], t2 = (hi [i] - o [i]) / d [i];
-					if (d [i] == 0 && (o [i] < lo [i] || o [i] > hi [i]))
-						far = -1;
-					else if (d [i] != 0) {
-						near = Math.Max (near, Math.Min (t1, t2));
-						far = Math.Min (far, Math.Max (t1, t2));
+					if (d [i] == 0) {
+						if (o [i] < lo [i] || o [i] > hi [i])
+							far = -1;
+						continue;
 					}
+					float t1 = (lo [i] - o [i]) / d [i], t2 = (hi [i] - o [i]) / d [i];
+					near = Math.Max (near, Math.Min (t1, t2));
+					far = Math.Min (far, Math.Max (t1, t2));
 				}
 				if (near <= far && near <= best) {
 					best = near;
@@ -594,9 +595,10 @@ namespace UnityEngine
 				foreach (Collider b in cols)
 					if (a.id < b.id && Overlap (a, b))
 						overlapping.Add ((a, b));
-			foreach (var (a, b) in overlapping.Except (touching).Where (p => p.Item1.transform.root != p.Item2.transform.root))
+			bool Apart ((Collider a, Collider b) p) => p.a.transform.root != p.b.transform.root;
+			foreach (var (a, b) in overlapping.Except (touching).Where (Apart))
 				Touch (a, b, "Enter");
-			foreach (var (a, b) in touching.Except (overlapping).Where (p => !p.Item1.destroyed && !p.Item2.destroyed && p.Item1.transform.root != p.Item2.transform.root))
+			foreach (var (a, b) in touching.Except (overlapping).Where (p => !p.Item1.destroyed && !p.Item2.destroyed && Apart (p)))
 				Touch (a, b, "Exit");
 			touching = overlapping;
 		}
