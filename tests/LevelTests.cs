@@ -93,7 +93,7 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void UnlockedWheelsTurnTheWholeMachine ()
+	public void UnlockedWheelsTurnTheWholeMachineThatThenDrivesWhereItFaces ()
 	{
 		Level (1);
 		Do ("tap HUD lockExcavatorBase", "move leftJoystick 0.1 0 0", "tap HUD updateExcavatorMovementAndRotation", "wait 1");
@@ -103,6 +103,11 @@ public class LevelTests : Play
 		Assert.Equal (Color.white, Get<tk2dSprite> ("wheelsLockedSprite").color);
 		Assert.Equal (10, Find ("Excavator1(Clone)").eulerAngles.y, 0);
 		Assert.Equal (20, Find ("topSection").eulerAngles.y, 0);
+		Do ("move leftJoystick 0 0.1 0");
+		Vector3 start = Find ("Excavator1(Clone)").position;
+		Do ("wait 1");
+		Vector3 moved = Find ("Excavator1(Clone)").position - start, forward = Find ("Excavator1(Clone)").forward;
+		Assert.Equal (forward.x / forward.z, moved.x / moved.z, 2);
 	}
 
 	[Fact]
@@ -186,23 +191,23 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void KeyTDropsAHeldPipeWithANewRigidbody ()
+	public void KeyTDropsAHeldPipe ()
 	{
 		Level (1);
 		Vector3 jaw = Find ("Jaw").position;
 		Do ($"move Pipe {jaw.x} {jaw.y - 1.5f} {jaw.z}", "key t");
 		Assert.Null (Find ("Pipe").parent);
-		Assert.Equal (2, Find ("Pipe").GetComponents<Rigidbody> ().Length);
+		Assert.False (Find ("Pipe").GetComponent<Rigidbody> ().isKinematic);
+		Assert.Equal (RigidbodyConstraints.None, Find ("Pipe").GetComponent<Rigidbody> ().constraints);
 	}
 
 	[Fact]
-	public void CubesInTheZoneAreCountedLeavingUncountsNotBelowZeroAndTheThirdWins ()
+	public void CubesInTheZoneAreCountedLeavingUncountsComingBackCountsAndTheThirdWins ()
 	{
 		var hud = Level (1);
-		Do ("move Cube1 0 5 80", "move Cube1 0 5 40", "move Cube1 0 5 80", "move Cube1 0 5 40");
+		Do ("move Cube1 0 5 80", "move Cube1 0 5 40");
 		Assert.Equal (0, hud.cubeCount);
 		Assert.Equal ("0", Text ("cubeCountTextMesh"));
-		Level (1);
 		Do ("move Cube1 0 5 80", "move Cube2 0 5 80", "move Cube3 0 5 80");
 		Assert.Equal ("3", Text ("cubeCountTextMesh"));
 		Assert.True (Shown ("gameOverScreen"));

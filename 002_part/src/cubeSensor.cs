@@ -22,8 +22,8 @@ public class cubeSensor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// used lets only the first Finish entry count. Exits still call decCubes every time, so a
-	/// counted cube that leaves lowers the score.
+	/// used lets a Finish entry count once until the cube leaves; the exit uncounts it, so a cube
+	/// that comes back counts again.
 	/// </summary>
 	void OnTriggerEnter (Collider other)
 	{
@@ -44,6 +44,7 @@ public class cubeSensor : MonoBehaviour
 	{
 		if (other.gameObject.tag == "Finish") {
 			count--;
+			used = false;
 			mainCam.SendMessage ("decCubes");
 		}
 	}

@@ -173,7 +173,7 @@ public class excavatorControlManager : MonoBehaviour
 		// Dead zones of 0.04 for moving and 0.02 for turning stop small stick offsets from
 		// creeping. At 0.17, the machine moves 30.6 units/s and turns 17 °/s.
 		if (moveValue > 0.04 || moveValue < -0.04) {
-			transform.Translate (transform.forward * moveValue * 180 * Time.deltaTime, Space.Self);
+			transform.Translate (Vector3.forward * moveValue * 180 * Time.deltaTime, Space.Self);
 		}
 
 		// Locked wheels turn only the top section about the machine's up axis. When unlocked, the

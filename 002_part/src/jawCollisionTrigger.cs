@@ -63,7 +63,8 @@ public class jawCollisionTrigger : MonoBehaviour
 
 		if (Input.GetKeyDown (KeyCode.T) && pipe != null) {
 						pipe.GetComponent<Collider> ().gameObject.transform.parent = null;
-						pipe.gameObject.AddComponent<Rigidbody> ();
+						pipe.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.None;
+						pipe.GetComponent<Rigidbody> ().isKinematic = false;
 
 				}
 
