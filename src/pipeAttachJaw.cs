@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class pipeAttachJaw : MonoBehaviour {
 
-		public pipeAttachJaw ()
-		{
-	
-		}
-	
 		private void Start ()
 		{
 

@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class testLevel : MonoBehaviour {
 
-	public testLevel ()
-		{
-	
-		}
-	
 		private void Start ()
 		{
 
