@@ -103,7 +103,7 @@ public class UIManager : MonoBehaviour
 
 		rightJoystickStartPos = rightJoystick.transform.localPosition;
 		leftJoystickStartPos = leftJoystick.transform.localPosition;
-		leftJoystickJointResetPos = leftJoystickJoint.transform.eulerAngles;
+		leftJoystickJointResetPos = leftJoystickJoint.eulerAngles;
 		// These make a box of ±0.17 around the left stick's start position, which LateUpdate
 		// enforces. For example, a start x of 0.5 allows x from 0.33 to 0.67.
 		clampValues [0] = leftJoystickStartPos.x - 0.17f;
@@ -119,7 +119,7 @@ public class UIManager : MonoBehaviour
 		yield return new WaitForSeconds (0.3f);
 
 		// The setting is stored as an int, so 0 mutes and 1 is full volume.
-		AudioListener.volume = (float)PlayerPrefs.GetInt ("SoundValue");
+		AudioListener.volume = PlayerPrefs.GetInt ("SoundValue");
 
 		externalCamPos = GameObject.FindGameObjectWithTag ("externalCamPos");
 		internalCamPos = GameObject.FindGameObjectWithTag ("internalCamPos");
@@ -130,7 +130,7 @@ public class UIManager : MonoBehaviour
 		if (internalCamPos != null) {
 			mainCam.transform.position = internalCamPos.transform.position;
 			mainCam.transform.eulerAngles = internalCamPos.transform.eulerAngles;
-			mainCam.gameObject.transform.parent = internalCamPos.gameObject.transform;
+			mainCam.transform.parent = internalCamPos.transform;
 			
 			ResetJoystick1 ();
 			ResetJoystick2 ();
@@ -226,10 +226,10 @@ public class UIManager : MonoBehaviour
 			if (minuteInt > -1) {
 				// Values under 10 get a leading zero, so 7 shows as "07".
 				if (Mathf.RoundToInt (gameTimer) <= 9) {
-					secondsText.GetComponent<tk2dTextMesh> ().text = "0" + Mathf.RoundToInt (gameTimer).ToString ();
+					secondsText.text = "0" + Mathf.RoundToInt (gameTimer).ToString ();
 					secondsText.Commit ();
 				} else {
-					secondsText.GetComponent<tk2dTextMesh> ().text = Mathf.RoundToInt (gameTimer).ToString ();
+					secondsText.text = Mathf.RoundToInt (gameTimer).ToString ();
 					secondsText.Commit ();
 				}
 			}
@@ -242,11 +242,11 @@ public class UIManager : MonoBehaviour
 			float z = leftJoystickStartPos.y - leftJoystick.transform.localPosition.y;
 			player.GetComponent<excavatorControlManager> ().updateExcavator (-x, -z);
 
-			Vector3 localRot = leftJoystickJoint.transform.localEulerAngles;
+			Vector3 localRot = leftJoystickJoint.localEulerAngles;
 			// The stick model tilts 150° per unit, which is 25.5° at the 0.17 clamp.
 			localRot.x = x * 150; 
 			localRot.z = z * 150;
-			leftJoystickJoint.transform.localEulerAngles = localRot;
+			leftJoystickJoint.localEulerAngles = localRot;
 		}
 	}
 
@@ -419,7 +419,7 @@ public class UIManager : MonoBehaviour
 		if (!updateMovement) {
 			player.GetComponent<excavatorControlManager> ().audioSrc [1].enabled = true;
 			updateMovement = true;
-			if (rotateCam.gameObject.activeInHierarchy) {
+			if (rotateCam.activeInHierarchy) {
 				rotateCam.SendMessage ("deactivate");
 			}
 		}
@@ -433,7 +433,7 @@ public class UIManager : MonoBehaviour
 	{
 		float x = JoystickSlider1StartPos.x - JoystickSlider1.transform.localPosition.x;
 		player.GetComponent<excavatorControlManager> ().updateJoint1 (-x);
-		if (rotateCam.gameObject.activeInHierarchy) {
+		if (rotateCam.activeInHierarchy) {
 			rotateCam.SendMessage ("deactivate");
 		}
 	}
@@ -442,7 +442,7 @@ public class UIManager : MonoBehaviour
 	{
 		float x = JoystickSlider2StartPos.x - JoystickSlider2.transform.localPosition.x;
 		player.GetComponent<excavatorControlManager> ().updateJoint2 (x);
-		if (rotateCam.gameObject.activeInHierarchy) {
+		if (rotateCam.activeInHierarchy) {
 			rotateCam.SendMessage ("deactivate");
 		}
 	}
@@ -451,7 +451,7 @@ public class UIManager : MonoBehaviour
 	{
 		float x = JoystickSlider3StartPos.x - JoystickSlider3.transform.localPosition.x;
 		player.GetComponent<excavatorControlManager> ().updateJoint3 (x);
-		if (rotateCam.gameObject.activeInHierarchy) {
+		if (rotateCam.activeInHierarchy) {
 			rotateCam.SendMessage ("deactivate");
 		}
 	}
@@ -472,14 +472,14 @@ public class UIManager : MonoBehaviour
 	public void ResetLeftTouchJoystick ()
 	{
 		leftJoystick.transform.localPosition = leftJoystickStartPos;
-		leftJoystickJoint.transform.eulerAngles = leftJoystickJointResetPos;
+		leftJoystickJoint.eulerAngles = leftJoystickJointResetPos;
 		updateMovement = false;
 		player.GetComponent<excavatorControlManager> ().updateExcavator (0.0f, 0.0f);
 		player.GetComponent<excavatorControlManager> ().audioSrc [1].enabled = false;
-		if (rotateCam.gameObject.activeInHierarchy) {
+		if (rotateCam.activeInHierarchy) {
 			rotateCam.SendMessage ("activate");
 		}
-		leftJoystickGUI.GetComponent<tk2dSprite> ().SetSprite ("0");	
+		leftJoystickGUI.SetSprite ("0");	
 	}
 
 	public void ResetRightTouchJoystick ()
@@ -489,14 +489,14 @@ public class UIManager : MonoBehaviour
 
 	public void ResetJoystick1 ()
 	{
-		if (rotateCam != null && rotateCam.gameObject.activeInHierarchy) {
+		if (rotateCam != null && rotateCam.activeInHierarchy) {
 			rotateCam.SendMessage ("activate");
 		}
 		
 		// 170 × 0.001 = 0.17 local units. The 270° lever angle lies inside the 232–306 range the
 		// controller clamps to.
 		float x = 170 * 0.001f;
-		sliderGUI [0].GetComponent<tk2dSprite> ().SetSprite ("lever_0");
+		sliderGUI [0].SetSprite ("lever_0");
 		JoystickSlider1.transform.localPosition = new Vector3 (x, JoystickSlider1.transform.localPosition.y, JoystickSlider1.transform.localPosition.z);
 		
 		Vector3 leverAngle = levelJoint1.eulerAngles;
@@ -507,12 +507,12 @@ public class UIManager : MonoBehaviour
 
 	public void ResetJoystick2 ()
 	{
-		if (rotateCam != null && rotateCam.gameObject.activeInHierarchy) {
+		if (rotateCam != null && rotateCam.activeInHierarchy) {
 			rotateCam.SendMessage ("activate");
 		}
 		
 		float x = 170 * 0.001f;
-		sliderGUI [1].GetComponent<tk2dSprite> ().SetSprite ("lever_0");
+		sliderGUI [1].SetSprite ("lever_0");
 		JoystickSlider2.transform.localPosition = new Vector3 (x, JoystickSlider2.transform.localPosition.y, JoystickSlider2.transform.localPosition.z);
 		
 		Vector3 leverAngle = levelJoint2.eulerAngles;
@@ -522,12 +522,12 @@ public class UIManager : MonoBehaviour
 
 	public void ResetJoystick3 ()
 	{
-		if (rotateCam != null && rotateCam.gameObject.activeInHierarchy) {
+		if (rotateCam != null && rotateCam.activeInHierarchy) {
 			rotateCam.SendMessage ("activate");
 		}
 		
 		float x = 170 * 0.001f;
-		sliderGUI [2].GetComponent<tk2dSprite> ().SetSprite ("lever_0");
+		sliderGUI [2].SetSprite ("lever_0");
 		JoystickSlider3.transform.localPosition = new Vector3 (x, JoystickSlider3.transform.localPosition.y, JoystickSlider3.transform.localPosition.z);
 		
 		Vector3 leverAngle = levelJoint3.eulerAngles;
@@ -545,13 +545,13 @@ public class UIManager : MonoBehaviour
 		if (camSwitchCount == 0) {
 			mainCam.transform.position = externalCamPos.transform.position;
 			mainCam.transform.eulerAngles = externalCamPos.transform.eulerAngles;
-			mainCam.gameObject.transform.parent = externalCamPos.gameObject.transform;
+			mainCam.transform.parent = externalCamPos.transform;
 			camSwitchCount++;
 			driverView.SetActive (false);
 		} else {
 			mainCam.transform.position = internalCamPos.transform.position;
 			mainCam.transform.eulerAngles = internalCamPos.transform.eulerAngles;
-			mainCam.gameObject.transform.parent = internalCamPos.gameObject.transform;
+			mainCam.transform.parent = internalCamPos.transform;
 			camSwitchCount = 0;
 			driverView.SetActive (true);
 		}

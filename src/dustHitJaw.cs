@@ -20,7 +20,7 @@ public class dustHitJaw : MonoBehaviour {
 	
 	// Fires once the dust is more than 50 units from joint3; runOnce stops the coroutine from
 	// starting again every frame.
-	if((Vector3.Distance(gameObject.transform.position, joint3.transform.position) <= 50) !=true)
+	if((Vector3.Distance(transform.position, joint3.transform.position) <= 50) !=true)
 		{
 if(!runOnce)
 {
@@ -35,7 +35,7 @@ if(!runOnce)
 		
 		// Emission stops first so live particles can fade for 10 seconds before the object is
 		// removed.
-		GetComponent("EllipsoidParticleEmitter").GetComponent<ParticleEmitter>().emit = false;
+		GetComponent<EllipsoidParticleEmitter>().emit = false;
 		
 		yield return new WaitForSeconds(10);
 		

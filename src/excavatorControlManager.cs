@@ -92,7 +92,7 @@ public class excavatorControlManager : MonoBehaviour
 	/// </summary>
 	void obstacleBrake ()
 	{
-		transform.GetComponent<Rigidbody> ().velocity = Vector3.zero;
+		GetComponent<Rigidbody> ().velocity = Vector3.zero;
 	}
 
 	void Update ()
@@ -135,10 +135,10 @@ public class excavatorControlManager : MonoBehaviour
 		// The arm turns at value × 75 °/s and its lever model twice as fast, clamped to 232–306°.
 		// For example, a value of 0.17 gives 12.75 °/s.
 		Joint1.GetComponent<MouseLook> ().rotationY += value * jointSpeed * Time.deltaTime;
-		Vector3 leverAngle = levelJoint1.transform.eulerAngles;
+		Vector3 leverAngle = levelJoint1.eulerAngles;
 		leverAngle.z += value * jointSpeed * Time.deltaTime * 2;
-		levelJoint1.transform.eulerAngles = leverAngle;
-		levelJoint1.transform.eulerAngles = new Vector3 (levelJoint1.transform.eulerAngles.x, levelJoint1.transform.eulerAngles.y, Mathf.Clamp (levelJoint1.transform.eulerAngles.z, 232, 306));
+		levelJoint1.eulerAngles = leverAngle;
+		levelJoint1.eulerAngles = new Vector3 (levelJoint1.eulerAngles.x, levelJoint1.eulerAngles.y, Mathf.Clamp (levelJoint1.eulerAngles.z, 232, 306));
 		updatePosOnce = false;
 	}
 
@@ -148,10 +148,10 @@ public class excavatorControlManager : MonoBehaviour
 			updatePosOnce = true;
 		}
 		Joint2.GetComponent<MouseLook> ().rotationY += -value * jointSpeed * Time.deltaTime;
-		Vector3 leverAngle = levelJoint2.transform.eulerAngles;
+		Vector3 leverAngle = levelJoint2.eulerAngles;
 		leverAngle.z += -value * jointSpeed * Time.deltaTime * 2;
-		levelJoint2.transform.eulerAngles = leverAngle;
-		levelJoint2.transform.eulerAngles = new Vector3 (levelJoint2.transform.eulerAngles.x, levelJoint2.transform.eulerAngles.y, Mathf.Clamp (levelJoint2.transform.eulerAngles.z, 232, 306));
+		levelJoint2.eulerAngles = leverAngle;
+		levelJoint2.eulerAngles = new Vector3 (levelJoint2.eulerAngles.x, levelJoint2.eulerAngles.y, Mathf.Clamp (levelJoint2.eulerAngles.z, 232, 306));
 	}
 
 	public float joint3UpdateValue;
@@ -162,10 +162,10 @@ public class excavatorControlManager : MonoBehaviour
 	{
 		updatePosOnce = false;
 		Joint3.GetComponent<MouseLook> ().rotationY += -value * jointSpeed * Time.deltaTime;
-		Vector3 leverAngle = levelJoint3.transform.eulerAngles;
+		Vector3 leverAngle = levelJoint3.eulerAngles;
 		leverAngle.z += -value * jointSpeed * Time.deltaTime * 2;
-		levelJoint3.transform.eulerAngles = leverAngle;
-		levelJoint3.transform.eulerAngles = new Vector3 (levelJoint3.transform.eulerAngles.x, levelJoint3.transform.eulerAngles.y, Mathf.Clamp (levelJoint3.transform.eulerAngles.z, 232, 306));
+		levelJoint3.eulerAngles = leverAngle;
+		levelJoint3.eulerAngles = new Vector3 (levelJoint3.eulerAngles.x, levelJoint3.eulerAngles.y, Mathf.Clamp (levelJoint3.eulerAngles.z, 232, 306));
 	}
 
 	void FixedUpdate ()
@@ -184,7 +184,7 @@ public class excavatorControlManager : MonoBehaviour
 			}
 		} else {
 			if (turnValue > 0.02 || turnValue < -0.02) {
-				gameObject.transform.RotateAround (rotatePoint.transform.position, Vector3.up, turnValue * 100 * Time.deltaTime);	
+				transform.RotateAround (rotatePoint.transform.position, Vector3.up, turnValue * 100 * Time.deltaTime);	
 			}
 		}
 	}

@@ -25,10 +25,10 @@ public class jawCollisionTrigger : MonoBehaviour
 	{
 		if(GameObject.FindGameObjectWithTag("Terrain")!= null)
 		{
-			deformer = GameObject.FindGameObjectWithTag("Terrain").transform.GetComponent<TerrainDeformer>();
+			deformer = GameObject.FindGameObjectWithTag("Terrain").GetComponent<TerrainDeformer>();
 		}
 		player = GameObject.FindGameObjectWithTag("Player");
-		excav = player.transform.GetComponent<excavatorControlManager>();
+		excav = player.GetComponent<excavatorControlManager>();
 		joint3 = GameObject.FindGameObjectWithTag("joint3");
 		joint2 = GameObject.FindGameObjectWithTag("joint2");
 	}
@@ -62,7 +62,7 @@ public class jawCollisionTrigger : MonoBehaviour
 				}
 
 		if (Input.GetKeyDown (KeyCode.T) && pipe != null) {
-						pipe.GetComponent<Collider> ().gameObject.transform.parent = null;
+						pipe.transform.parent = null;
 						pipe.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.None;
 						pipe.GetComponent<Rigidbody> ().isKinematic = false;
 
@@ -84,7 +84,7 @@ public class jawCollisionTrigger : MonoBehaviour
 								// instead of being simulated.
 								pipe.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.FreezePosition | RigidbodyConstraints.FreezeRotation;
 								pipe.GetComponent<Rigidbody> ().isKinematic = true;
-								pipe.GetComponent<Collider> ().gameObject.transform.SetParent (transform);
+								pipe.transform.SetParent (transform);
 								pipeRelease = true;
 						}
 				}
@@ -110,7 +110,7 @@ public class jawCollisionTrigger : MonoBehaviour
 								// previous one has been destroyed.
 								if(tempParticle == null && spawnParticle == true)
 								{
-								tempParticle = Instantiate(dustParticle,hit.point,transform.rotation) as GameObject;
+								tempParticle = Instantiate(dustParticle,hit.point,transform.rotation);
 								}
 								
 								if(hitCounter > 4)
@@ -129,8 +129,8 @@ public class jawCollisionTrigger : MonoBehaviour
 	void tripperPipe()
 	{
 		if (pipe != null) {
-						pipe.GetComponent<Collider> ().gameObject.transform.parent = null;
-						pipe.gameObject.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.None;
+						pipe.transform.parent = null;
+						pipe.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.None;
 						pipe.GetComponent<Rigidbody> ().isKinematic = false;
 						pipe = null;
 						pipeRelease = false;

@@ -79,15 +79,15 @@ costText.text = "750$";
 		{
 		doneButton.SetActive(true);
 		buyButton.SetActive(false);
-		costText11.gameObject.SetActive(false);
-		costText22.gameObject.SetActive(false);
+		costText11.SetActive(false);
+		costText22.SetActive(false);
 		}
 		else
 		{
 		doneButton.SetActive(false);
 		buyButton.SetActive(true);
-		costText11.gameObject.SetActive(true);
-		costText22.gameObject.SetActive(true);
+		costText11.SetActive(true);
+		costText22.SetActive(true);
 		}
 		
 		

@@ -20,8 +20,8 @@ public class pipeAttachJaw : MonoBehaviour {
 		{
 				if(other.collider.tag == "Pipe")
 				{
-					other.gameObject.transform.GetComponent<Rigidbody>().isKinematic = true;
-					other.gameObject.transform.parent = gameObject.gameObject.transform;
+					other.gameObject.GetComponent<Rigidbody>().isKinematic = true;
+					other.gameObject.transform.parent = transform;
 					Debug.Break();
 
 				}
@@ -33,7 +33,7 @@ public class pipeAttachJaw : MonoBehaviour {
 
 		void OnTriggerEnter(Collider other)
 		{
-			if(other.GetComponent<Collider>().tag == "Pipe")
+			if(other.tag == "Pipe")
 		{
 			Debug.Break();
 		}

@@ -242,7 +242,6 @@ namespace UnityEngine
 			Engine.objects.Add (this);
 		}
 
-		public GameObject gameObject => this;
 		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public bool active => activeInHierarchy;
 
@@ -256,7 +255,6 @@ namespace UnityEngine
 
 		public T GetComponent<T> () => components.Where (c => !c.destroyed).OfType<T> ().FirstOrDefault ();
 		public T[] GetComponents<T> () => components.Where (c => !c.destroyed).OfType<T> ().ToArray ();
-		public Component GetComponent (string type) => components.FirstOrDefault (c => !c.destroyed && c.GetType ().Name == type);
 
 		public T AddComponent<T> () where T : Component, new ()
 		{
@@ -282,7 +280,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public string tag => gameObject.tag;
 		public T GetComponent<T> () => gameObject.GetComponent<T> ();
-		public Component GetComponent (string type) => gameObject.GetComponent (type);
 		public T[] GetComponents<T> () => gameObject.GetComponents<T> ();
 	}
 
