@@ -20,7 +20,7 @@ public class dustHitJaw : MonoBehaviour {
 	
 	// Fires once the dust is more than 50 units from joint3; runOnce stops the coroutine from
 	// starting again every frame.
-	if((Vector3.Distance(transform.position, joint3.transform.position) <= 50) !=true)
+	if(Vector3.Distance(transform.position, joint3.transform.position) > 50)
 		{
 if(!runOnce)
 {

@@ -108,7 +108,7 @@ public class jawCollisionTrigger : MonoBehaviour
 								
 								// Only one dust effect exists at a time; another spawns once the
 								// previous one has been destroyed.
-								if(tempParticle == null && spawnParticle == true)
+								if(tempParticle == null && spawnParticle)
 								{
 								tempParticle = Instantiate(dustParticle,hit.point,transform.rotation);
 								}
