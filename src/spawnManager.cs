@@ -16,12 +16,12 @@ public class spawnManager : MonoBehaviour {
 		
 		if(canSpawn)
 		{
-			int temp = PlayerPrefs.GetInt("excavator");
+			int excavatorNumber = PlayerPrefs.GetInt("excavator");
 			// The stored choice is 0 to 3 and becomes 1 to 4 here. An unset key reads 0 and spawns
 			// excav1; any other value spawns nothing.
-			temp ++;
+			excavatorNumber ++;
 		
-			switch(temp)
+			switch(excavatorNumber)
 			{
 			case 1: 
 			Instantiate(excav1, spawnPoint.transform.position, spawnPoint.transform.rotation);
